@@ -1,0 +1,99 @@
+using UnityEngine;
+using AudienceNetwork;
+using System;
+/// <summary>
+/// Third rewarded-video slot. Completion sets isPlaySuccess, and close reports reward or failure,
+/// then always raises OnRewardAdClosed.
+/// </summary>
+public class Fb_Reward3 : MonoBehaviour
+{
+    public static Fb_Reward3 Instance;
+    //Fb奖励广告相关
+    private RewardedVideoAd FB_RewardAd;
+    public bool isLoading;
+    public bool isLoaded;
+    private bool isPlaySuccess;
+    public event System.Action OnRewardedAd;
+    public event System.Action OnRewardAdStatusChange;
+    public event System.Action OnRewardPlayFailed;
+    public event System.Action OnRewardAdClosed;
+    private string DebugTag = "FbRewardAd3 ";
+    private void Awake()
+    {
+        if (Instance == null)
+        {
+            Instance = this;
+        }
+    }
+    void Start()
+    {
+
+    }
+    /// <summary>
+    /// 加载广告
+    /// </summary>
+    /// <returns></returns>
+    public void LoadAd(string AdId)
+    {
+        if (isLoaded || isLoading)
+        {
+            return;
+        }
+        Debug.Log(DebugTag + "fb is loading");
+        isLoading = true;
+        FB_RewardAd = new RewardedVideoAd(AdId);
+        FB_RewardAd.Register(this.gameObject);
+
+        // callbacks
+        FB_RewardAd.RewardedVideoAdDidLoad = (() =>
+        {
+            Debug.Log(DebugTag + "fb is loaded");
+            isLoaded = true;
+            isLoading = false;
+            // Raised with no null check, so a handler must be attached before LoadAd is called.
+            OnRewardAdStatusChange();
+        });
+        FB_RewardAd.RewardedVideoAdDidFailWithError = ((error) =>
+        {
+            isLoaded = false;
+            isLoading = false;
+            Debug.Log(DebugTag + "fb is failed " + error);
+            OnRewardAdStatusChange();
+        });
+        FB_RewardAd.RewardedVideoAdDidClose = (() =>
+        {
+            // After a successful load isLoading is already false, so clearing isLoaded frees the
+            // slot for a new load.
+            isLoaded = false;
+            Debug.Log(DebugTag + "Ad is closed");
+
+            // Reset after use so a later showing that is skipped is not rewarded.
+            if (isPlaySuccess)
+            {
+                OnRewardedAd();
+                isPlaySuccess = false;
+            }
+            else
+            {
+                OnRewardPlayFailed();
+            }
+
+            OnRewardAdClosed();
+        });
+        FB_RewardAd.RewardedVideoAdComplete = (() =>
+        {
+            Debug.Log(DebugTag + "Ad is playSuccess");
+            isPlaySuccess = true;
+        });
+        // load ads
+        FB_RewardAd.LoadAd();
+    }
+    /// <summary>
+    /// 播放广告
+    /// </summary>
+    public void ShowAd()
+    {
+        Debug.Log(DebugTag + "FB show");
+        FB_RewardAd.Show();
+    }
+}
