@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using MsTimeTools;
-using BC;
 using UnityEngine.UI;
 public class Banner_Ctrl
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using DG.Tweening;
 
 /// <summary>
 /// End-of-round results window: score, best score, challenge progress and a timed gift that can be

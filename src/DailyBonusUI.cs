@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using DG.Tweening;
 
 /// <summary>
 /// Daily sign-in window. It lists one item per day and allows one claim while the claim flag is

@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using DG.Tweening;
-using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Timed gift window. It grants gems on show and offers a second grant for a rewarded video.

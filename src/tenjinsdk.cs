@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Purchasing;
 
 public class TenJinsdk : MonoBehaviour
 {
