@@ -12,7 +12,7 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
-static class Program
+public static class Program
 {
     static void Main()
     {
@@ -25,7 +25,7 @@ static class Program
             Console.WriteLine("> " + line);
             try
             {
-                Execute(line.Split(' ', StringSplitOptions.RemoveEmptyEntries));
+                Execute(line);
             }
             catch (Exception e)
             {
@@ -35,7 +35,7 @@ static class Program
         }
     }
 
-    static void BuildScene()
+    public static void BuildScene()
     {
         var canvas = new GameObject("MainCanvas");
         new GameObject("Window").transform.SetParent(canvas.transform, false);
@@ -67,8 +67,9 @@ static class Program
         new GameObject(name).AddComponent<T>();
     }
 
-    static void Execute(string[] words)
+    public static void Execute(string line)
     {
+        string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         switch (words[0])
         {
             case "wait":

@@ -162,7 +162,7 @@ public class AdConfigServer
     }
 }
 
-public static class Program
+static class Program
 {
     public static void Main(string[] args)
     {

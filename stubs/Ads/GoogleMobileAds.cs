@@ -23,7 +23,7 @@ namespace GoogleMobileAds.Api
 
     public class AdSize
     {
-        public static readonly AdSize Banner = new AdSize();
+        public static AdSize Banner = new AdSize();
     }
 
     public enum AdPosition
@@ -84,7 +84,7 @@ namespace GoogleMobileAds.Api
     /// <summary>One shared rewarded video: every subscriber hears every load, reward and close.</summary>
     public class RewardBasedVideoAd
     {
-        public static RewardBasedVideoAd Instance { get; } = new RewardBasedVideoAd();
+        public static RewardBasedVideoAd Instance = new RewardBasedVideoAd();
 
         private string adUnitId;
         private bool loaded;

@@ -13,7 +13,7 @@ namespace VungleSDK
 
     public static class Vungle
     {
-        private static readonly HashSet<string> loaded = new HashSet<string>();
+        private static HashSet<string> loaded = new HashSet<string>();
 
         public static event Action<string> onAdStartedEvent;
         public static event Action<string, AdFinishedEventArgs> onAdFinishedEvent;
