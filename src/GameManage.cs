@@ -29,7 +29,8 @@ public class GameManage : SingleClass<GameManage>
     }
 
     /// <summary>
-    /// Kept as PlayerPrefs "NoAsd", the flag AdMgr reads: 1 stops interstitials and banners.
+    /// Kept as PlayerPrefs "NoAsd", the flag AdMgr reads: 1 stops interstitials and banners. A banner
+    /// already on screen is hidden first, since AdMgr hides none once the flag is set.
     /// </summary>
     public bool isNoAds
     {
@@ -39,6 +40,10 @@ public class GameManage : SingleClass<GameManage>
         }
         set
         {
+            if (value)
+            {
+                AdMgr.Instance.HideBannerAd();
+            }
             PlayerPrefs.SetInt("NoAsd", value ? 1 : 0);
         }
     }

@@ -34,4 +34,48 @@ public class LaunchTests
         Assert.True(Fb_Banner1.Instance.isLoaded);
         TestGame.NoErrors();
     }
+
+    [Fact]
+    public void CachedCountrySkipsTheLookup()
+    {
+        TestGame.NewInstall();
+        PlayerPrefs.SetString("Hw_UserCountryCode", "FR");
+        TestGame.Serve("DE");
+        TestGame.Launch(online: true);
+        TestGame.Run(2);
+
+        Assert.Equal("FR", PlayerPrefs.GetString("Hw_UserCountryCode"));
+        Assert.Equal(1, TestGame.Count("/advertise/advlist?appid=63&country=FR"));
+        Assert.Equal(7, ServerConfig.InterArr.Count);
+        TestGame.NoErrors();
+    }
+
+    [Fact]
+    public void BadConfigAndOfflineEndInTheBuiltInDefaults()
+    {
+        TestGame.NewInstall();
+        TestGame.Serve("US", TestGame.ConfigDir("{ not json"));
+        TestGame.Launch(online: true);
+        TestGame.Run(2);
+        AssertDefaults();
+
+        TestGame.NewInstall();
+        TestGame.Launch(online: false);
+        TestGame.Run(2);
+        AssertDefaults();
+    }
+
+    static void AssertDefaults()
+    {
+        Assert.Equal(new[] { Pair("facebook_1", Config_Android.AD_DEFAULT_INTER_FB_ID), Pair("admob_1", Config_Android.AD_DEFAULT_INTER_ADMOB_ID) },
+            InterAd_Ctrl.Instance.adArr);
+        Assert.Equal(new[] { Pair("facebook_1", Config_Android.AD_DEFAULT_BANNER_FB_ID), Pair("admob_1", Config_Android.AD_DEFAULT_BANNER_ADMOB_ID) },
+            Banner_Ctrl.Instance.adArr);
+        Assert.Equal(1, TestGame.Count("[FAN] load rewarded video " + Config_Android.AD_DEFAULT_REWARDVIDEO_FB_ID));
+        Assert.Equal((0, 30, 3, 3, 0, 90), (ServerConfig.NewUserNoAdTime, ServerConfig.InterAdsInteral, ServerConfig.Interadscount,
+            ServerConfig.NewUserNoAdDay, ServerConfig.GetBanner, ServerConfig.BannerStartShow));
+        TestGame.NoErrors();
+    }
+
+    static KeyValuePair<string, string> Pair(string key, string value) { return new KeyValuePair<string, string>(key, value); }
 }

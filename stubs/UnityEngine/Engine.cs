@@ -217,14 +217,15 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>A GET over HttpClient, which honours the standard http_proxy setting; text is empty when it fails.</summary>
+    /// <summary>A GET over HttpClient, which honours the standard http_proxy setting; text is empty when it fails or when offline.</summary>
     public sealed class WWW
     {
         readonly Task<string> task;
 
         public WWW(string url)
         {
-            task = Fetch(url);
+            // Offline, a request fails as on a device without network.
+            task = Application.internetReachability == NetworkReachability.NotReachable ? Task.FromResult(string.Empty) : Fetch(url);
             Host.downloads.Add(task);
         }
 
