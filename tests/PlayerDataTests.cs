@@ -1,0 +1,92 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Job 14: player data kept in PlayerPrefs, the daily reset and the skins.</summary>
+public class PlayerDataTests
+{
+    [Fact]
+    public void WhatUserSavedReadsBackAfterARelaunch()
+    {
+        TestGame.NewInstall();
+        TestGame.Launch();
+        User user = User.Mange;
+        Assert.Equal(1, user.DailyBonusId);
+        Assert.Equal(1, user.TaskId);
+        Assert.Equal(1, user.ArenaLevel);
+        Assert.Equal(3001, user.UseSkin);
+        Assert.Equal(5, user.Operate);
+        user.changeGem(77);
+        user.ArenaLevel = 4;
+        user.Name = "Ann";
+        user.GameNum = 3;
+        user.TaskId = 2;
+        user.DailyBonusId = 3;
+        user.saveData();
+
+        TestGame.Launch();
+        Assert.NotSame(user, User.Mange);
+        Assert.Equal(77, User.Mange.Gem);
+        Assert.Equal(4, User.Mange.ArenaLevel);
+        Assert.Equal("Ann", User.Mange.Name);
+        Assert.Equal(3, User.Mange.GameNum);
+        Assert.Equal(2, User.Mange.TaskId);
+        Assert.Equal(3, User.Mange.DailyBonusId);
+        TestGame.NoErrors();
+    }
+
+    [Fact]
+    public void LoginOnAnotherDayResetsTheDailyStateAndAFirstRunSeedsTheInterval()
+    {
+        TestGame.NewInstall();
+        TestGame.Launch();
+        Assert.Equal(5, User.Mange.GameIntervalNum);
+        Assert.Equal(5, PlayerPrefs.GetInt("user._gameIntervalNum"));
+        Assert.NotEqual(string.Empty, PlayerPrefs.GetString("user.loginTime"));
+
+        // Earlier the same day: nothing is reset.
+        SetDailyState(DateTime.Now.Date);
+        TestGame.Launch();
+        Assert.Equal(4, User.Mange.PackageId);
+        Assert.False(User.Mange.firstDieForEveryDay);
+
+        // The day before: the gift sequence and the daily flags start over, the stamp moves on.
+        SetDailyState(DateTime.Now.AddDays(-1));
+        TestGame.Launch();
+        Assert.Equal(1, User.Mange.PackageId);
+        Assert.True(User.Mange.firstDieForEveryDay);
+        Assert.True(User.Mange.refreshRecordForEveryDay);
+        Assert.True(User.Mange.ToDayIsShowPraise);
+        Assert.Equal(3, User.Mange.GameIntervalNum);
+        Assert.Equal(DateTime.Now.Date, Convert.ToDateTime(PlayerPrefs.GetString("user.loginTime")).Date);
+        TestGame.NoErrors();
+    }
+
+    static void SetDailyState(DateTime loginTime)
+    {
+        User user = User.Mange;
+        user.loginTime = loginTime.ToString();
+        user.PackageId = 4;
+        user.GameIntervalNum = 3;
+        user.firstDieForEveryDay = false;
+        user.refreshRecordForEveryDay = false;
+        user.ToDayIsShowPraise = false;
+        user.saveData();
+    }
+
+    [Fact]
+    public void SkinsStartWithTheDefaultAndAreNeverAddedTwice()
+    {
+        TestGame.NewInstall();
+        TestGame.Launch();
+        Assert.Equal(new[] { 3001 }, User.Mange.UserSkinArray);
+        User.Mange.addSkin(3004);
+        User.Mange.addSkin(3004);
+        User.Mange.addSkin(3001);
+        Assert.Equal(new[] { 3001, 3004 }, User.Mange.UserSkinArray);
+
+        TestGame.Launch();
+        Assert.Equal(new[] { 3001, 3004 }, User.Mange.UserSkinArray);
+        TestGame.NoErrors();
+    }
+}
