@@ -90,10 +90,8 @@ public static class Program
         }
     }
 
-    static Component Live(string typeName)
+    static Component Live(Type type)
     {
-        Type type = typeof(GameManage).Assembly.GetTypes().FirstOrDefault(t => t.Name == typeName);
-        if (type == null) return null;
         return Host.Roots.SelectMany(Tree).Select(go => go.GetComponent(type)).FirstOrDefault(c => c != null);
     }
 
@@ -108,13 +106,10 @@ public static class Program
     {
         int dot = target.LastIndexOf('.');
         string typeName = target.Substring(0, dot), methodName = target.Substring(dot + 1);
-        Component component = Live(typeName);
+        Type type = typeof(GameManage).Assembly.GetTypes().FirstOrDefault(t => t.Name == typeName);
+        Component component = type == null ? null : Live(type);
         if (component == null && Enum.TryParse(typeName, out WindowID id))
-        {
-            Type type = typeof(GameManage).Assembly.GetTypes().First(t => t.Name == typeName);
-            typeof(Program).GetMethod("Open", BindingFlags.NonPublic | BindingFlags.Static).MakeGenericMethod(type).Invoke(null, new object[] { id });
-            component = Live(typeName);
-        }
+            component = (Component)typeof(Program).GetMethod("Open", BindingFlags.NonPublic | BindingFlags.Static).MakeGenericMethod(type).Invoke(null, new object[] { id });
         if (component == null) throw new ArgumentException("no live " + typeName);
         MethodInfo method = component.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
             .Where(m => m.Name == methodName && m.GetParameters().Length >= args.Length)
@@ -132,9 +127,11 @@ public static class Program
     }
 
     /// <summary>Opens a window through WindowManage under its WindowID, as the game does.</summary>
-    static void Open<T>(WindowID id) where T : GameWindow
+    static T Open<T>(WindowID id) where T : GameWindow
     {
-        WindowManage.Manage.createWindow<T>(id, (T window) => { });
+        T opened = null;
+        WindowManage.Manage.createWindow<T>(id, (T window) => opened = window);
+        return opened;
     }
 
     static void Click(string path)

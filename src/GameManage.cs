@@ -132,13 +132,15 @@ public class GameManage : SingleClass<GameManage>
     {
         while (true)
         {
-            if (string.IsNullOrEmpty(User.Mange.DailyBonusTime) || Convert.ToDateTime(User.Mange.DailyBonusTime) <= DateTime.Now)
+            // Never set (a fresh install) counts as a wait already over.
+            DateTime endTime = string.IsNullOrEmpty(User.Mange.DailyBonusTime) ? DateTime.MinValue : Convert.ToDateTime(User.Mange.DailyBonusTime);
+            if (endTime <= DateTime.Now)
             {
                 dailyBonusUI.canGetGift();
             }
             else
             {
-                dailyBonusUI.upDataTime((int)(Convert.ToDateTime(User.Mange.DailyBonusTime) - DateTime.Now).TotalSeconds);
+                dailyBonusUI.upDataTime((int)(endTime - DateTime.Now).TotalSeconds);
             }
             yield return new WaitForSeconds(1);
         }
