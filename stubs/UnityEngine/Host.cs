@@ -58,8 +58,9 @@ namespace UnityEngine
         {
             float step = Step;
             downloads.RemoveAll(t => t.IsCompleted);
-            // A download completes in real time: each frame gives it up to one frame of the clock.
-            if (downloads.Count > 0) Task.WaitAny(downloads.ToArray(), (int)(step * 1000));
+            // A pending download ends within the frame, however slow the machine, so a run
+            // doesn't depend on its speed (a request times out after 10 s).
+            if (downloads.Count > 0) Task.WaitAll(downloads.ToArray());
             frame++;
             Time.realtimeSinceStartup += step;
             Time.deltaTime = step * Time.timeScale;
