@@ -90,7 +90,8 @@ public static class Program
         }
     }
 
-    static Component Live(Type type)
+    /// <summary>The live instance of a scene component or window, active or not; null when there is none.</summary>
+    public static Component Live(Type type)
     {
         return Host.Roots.SelectMany(Tree).Select(go => go.GetComponent(type)).FirstOrDefault(c => c != null);
     }

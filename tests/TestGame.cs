@@ -108,25 +108,11 @@ static class TestGame
     /// <summary>A command of the example host: wait, call, click or show.</summary>
     public static void Do(string command) { Program.Execute(command); }
 
-    /// <summary>The open window of this type (its WindowManage instance), active or not.</summary>
-    public static T Window<T>() where T : Component
-    {
-        return GameObject.Find("MainCanvas").GetComponentInTree<T>();
-    }
-
-    static T GetComponentInTree<T>(this GameObject go) where T : Component
-    {
-        T found = go.GetComponent<T>();
-        foreach (Transform child in go.transform)
-            found = found ?? child.gameObject.GetComponentInTree<T>();
-        return found;
-    }
-
     public static bool Active(string path) { return GameObject.Find(path) != null; }
 
     public static string Text(string path) { return GameObject.Find(path).GetComponent<Text>().text; }
 
-    /// <summary>Install time (and, where given, this launch's start) set back by that many seconds.</summary>
+    /// <summary>Install time set back by that many seconds.</summary>
     public static void Installed(long secondsAgo)
     {
         PlayerPrefs.SetString("HW_InstallTime", (AdMgr.GetSecondsByCurrentTime() - secondsAgo).ToString());

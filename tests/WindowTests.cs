@@ -301,7 +301,7 @@ public class WindowTests
         TestGame.Do("click " + W + "RiseAgainUI(Clone)/Continue");
         TestGame.Run(12);
         Assert.False(TestGame.Active(W + "RiseAgainUI(Clone)"));
-        Assert.Null(TestGame.Window<TaskAwardUI>());
+        Assert.Null(Program.Live(typeof(TaskAwardUI)));
         Assert.Equal(0, User.Mange.GameNum);
 
         AdViewer.CloseEarly = true;

@@ -5,6 +5,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using System.Web;
 
 /// <summary>
 /// Answers /advertise/getcountry and /advertise/advlist?appid=A&amp;country=C, one request per
@@ -85,20 +86,8 @@ public class AdConfigServer
     private void Answer(Stream stream, string target)
     {
         // Absolute form (proxy): http://host/path?query; origin form: /path?query.
-        if (target.StartsWith("http://", StringComparison.OrdinalIgnoreCase))
-        {
-            int slash = target.IndexOf('/', "http://".Length);
-            target = slash < 0 ? "/" : target.Substring(slash);
-        }
-        string path = target;
-        string query = "";
-        int q = target.IndexOf('?');
-        if (q >= 0)
-        {
-            path = target.Substring(0, q);
-            query = target.Substring(q + 1);
-        }
-
+        Uri uri;
+        string path = Uri.TryCreate(new Uri("http://127.0.0.1/"), target, out uri) ? uri.AbsolutePath : "";
         if (path == "/advertise/getcountry")
         {
             Send(stream, 200, "OK", "{\"country_code\": \"" + country + "\"}");
@@ -106,7 +95,7 @@ public class AdConfigServer
         }
         if (path == "/advertise/advlist")
         {
-            string appid = QueryValue(query, "appid");
+            string appid = HttpUtility.ParseQueryString(uri.Query)["appid"];
             if (!string.IsNullOrEmpty(appid) && appid.IndexOfAny(Path.GetInvalidFileNameChars()) < 0)
             {
                 string file = Path.Combine(configDir, appid + ".json");
@@ -118,18 +107,6 @@ public class AdConfigServer
             }
         }
         Send(stream, 404, "Not Found", "{\"error\": \"not found\"}");
-    }
-
-    private static string QueryValue(string query, string name)
-    {
-        foreach (string pair in query.Split('&'))
-        {
-            int eq = pair.IndexOf('=');
-            string key = eq < 0 ? pair : pair.Substring(0, eq);
-            if (Uri.UnescapeDataString(key) == name)
-                return eq < 0 ? "" : Uri.UnescapeDataString(pair.Substring(eq + 1));
-        }
-        return null;
     }
 
     private static void Send(Stream stream, int status, string reason, string body)
