@@ -257,8 +257,7 @@ public class AdMgr : MonoBehaviour
     }
     public void RegisterAdChangeCall(Action CallBack)
     {
-        // Adds a callback only when one already exists; on an empty event this does nothing.
-        if (null != _OnRewardAdStatusChange)
+        if (null != CallBack)
         {
             _OnRewardAdStatusChange += CallBack;
         }

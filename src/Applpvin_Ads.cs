@@ -62,11 +62,10 @@ public class Applpvin_Ads : MonoBehaviour
         // 当加载失败时调用
         if (ev.Contains("LOADREWARDEDFAILED"))
         {
-            // Unlike a successful load, a failure raises no OnRewardAdStatusChange, so listeners
-            // are not told of it.
             IsRewardLoaded = false;
             IsRewardLoading = false;
             Debug.Log(DebugTag + "load reward failed");
+            OnRewardAdStatusChange();
         }
         // 当广告弹出界面消失时调用
         if (ev.Contains("HIDDENREWARDED"))

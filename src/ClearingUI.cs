@@ -180,12 +180,12 @@ public class ClearingUI : GameWindow
             }
             else
             {
-                // Whole seconds left, truncated. With 3.7 s left, seconds is 3 and the loop shows
-                // 2, 1, 0 one second apart. Showing 0 unlocks the claim.
+                // Whole seconds left, rounded up. With 3.7 s left, seconds is 5 and the loop shows
+                // 4, 3, 2, 1, 0 one second apart. Showing 0 unlocks the claim.
                 var ts1 = new TimeSpan(pauseT.Ticks);
                 var ts2 = new TimeSpan(resumeT.Ticks);
                 var tsSub = ts1.Subtract(ts2).Duration();
-                int seconds = (int)tsSub.TotalSeconds;
+                int seconds = (int)Math.Ceiling(tsSub.TotalSeconds) + 1;
                 while (seconds > 0)
                 {
                     seconds--;

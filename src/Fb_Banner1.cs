@@ -54,6 +54,7 @@ public class Fb_Banner1 : MonoBehaviour
             Debug.Log(DebugTag + "fb banner one ad failed to load with error: " + error);
             isLoaded = false;
             isLoading = false;
+            fbBanner.Dispose();
         });
         // load ads
         fbBanner.LoadAd();

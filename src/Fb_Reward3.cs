@@ -41,6 +41,7 @@ public class Fb_Reward3 : MonoBehaviour
         }
         Debug.Log(DebugTag + "fb is loading");
         isLoading = true;
+        if (FB_RewardAd != null) FB_RewardAd.Dispose();
         FB_RewardAd = new RewardedVideoAd(AdId);
         FB_RewardAd.Register(this.gameObject);
 

@@ -125,7 +125,7 @@ public class GemManage : MonoBehaviour
 
         SoundManager.Manage.playEffectById(1003);
 
-        int ascending = changeValue / Mathf.Abs(changeValue);
+        int ascending = Math.Sign(changeValue);
         while (true)
         {
             // Advances changeValue per second, so any change takes about one second, e.g. +50 from

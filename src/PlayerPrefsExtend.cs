@@ -23,7 +23,7 @@ public class PlayerPrefsExtend
                 case "String":
                     // Empty strings are not written, so clearing a field leaves the old stored
                     // value in place.
-                    if (!string.IsNullOrEmpty(fields[i].GetValue(o).ToString()))
+                    if (!string.IsNullOrEmpty((string)fields[i].GetValue(o)))
                     {
                         PlayerPrefs.SetString(fieldname, fields[i].GetValue(o).ToString());
                     }
@@ -33,9 +33,9 @@ public class PlayerPrefsExtend
                 case "Int":
                 case "uInt":
                     // Negative ints are not written, so the -1000 initializers are never stored.
-                    if (((int)fields[i].GetValue(o)) >= 0)
+                    if (Convert.ToInt32(fields[i].GetValue(o)) >= 0)
                     {
-                        PlayerPrefs.SetInt(fieldname, ((int)fields[i].GetValue(o)));
+                        PlayerPrefs.SetInt(fieldname, Convert.ToInt32(fields[i].GetValue(o)));
                     }
 
                     break;

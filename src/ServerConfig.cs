@@ -205,12 +205,17 @@ public class ServerConfig : MonoBehaviour
         if (Application.internetReachability == NetworkReachability.NotReachable)
         {
             Debug.Log("网络不可用，等待30秒");
-            Invoke("GetServerNetWork", 30);
+            StartCoroutine(RetryServerNetWork(url));
         }
         else
         {
             StartCoroutine(LoadProcess(url));
         }
+    }
+    private IEnumerator RetryServerNetWork(string url)
+    {
+        yield return new WaitForSeconds(30);
+        GetServerNetWork(url);
     }
     private IEnumerator LoadProcess(string url)
     {
@@ -319,8 +324,8 @@ public class ServerConfig : MonoBehaviour
         yield return newUrl;
 
         String configStr = newUrl.text;
-        // If parsing throws, "-1" is cached and sent as the country, and later launches then skip
-        // this lookup.
+        // If parsing throws, "-1" is sent as the country and nothing is cached, so the next launch
+        // looks the country up again.
         String countryCode = "-1";
         Debug.Log("Country code content:" + configStr);
         try
@@ -328,6 +333,9 @@ public class ServerConfig : MonoBehaviour
             var jsonRoot = JSON.Parse(configStr);
             var countryCodeCollection = jsonRoot[CC_COUNTRY_CODE];
             countryCode = countryCodeCollection;
+            // The code is cached before the config fetch, so the next launch calls
+            // LoadProcess(url) directly.
+            PlayerPrefs.SetString("Hw_UserCountryCode", countryCode);
         }
         catch (Exception e)
         {
@@ -337,9 +345,6 @@ public class ServerConfig : MonoBehaviour
         serverUrl = Config_Android.SERVER_URL;
         Debug.Log("CountryCode:" + countryCode);
         serverUrl = serverUrl + "&country=" + countryCode;
-        // The code is cached before the config fetch, so the next launch calls LoadProcess(url)
-        // directly.
-        PlayerPrefs.SetString("Hw_UserCountryCode", countryCode);
         StartCoroutine(LoadProcess(serverUrl));
     }
 

@@ -422,7 +422,8 @@ public class User
             // This is the absolute gap. Days counts whole days only, e.g. 23 hours gives 0.
             TimeSpan ts2 = ts.Subtract(ts1).Duration();
 
-            // The stamp moves only after a full day, and never while the clock is behind it.
+            // The stamp moves after a full day or on a new day below, and never while the clock is
+            // behind it.
             if (dtm1 > dtm && ts2.Days >= 1)  //刷新回看次数
             {
 				loginTime = DateTime.Now.ToString();
@@ -439,7 +440,7 @@ public class User
                     _ToDayIsShowPraise = 0;
                     _firstDieForEveryDay = 0;
                     _refreshRecordForEveryDay = 0;
-
+                    loginTime = DateTime.Now.ToString();
                 }
 
 

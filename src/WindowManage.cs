@@ -90,7 +90,7 @@ public class WindowManage
         else
         {
             // Reserves the id before loading, so a nested call for the same id during init does
-            // not Add it twice. That nested call receives null.
+            // not Add it twice. That nested call receives the window before its init ends.
             this.windowDic.Add(gwid, null);
             string url = "GameWindow/" + gwid;
             GameObject windowObj = Resources.Load<GameObject>(url);
@@ -100,8 +100,8 @@ public class WindowManage
             // The window is created inactive, and nothing here activates it.
             windowObj.SetActive(false);
             GameWindow window = windowObj.GetComponent<T>();
-            window.init();
             windowDic[gwid] = window;
+            window.init();
             windowDic[gwid].transform.SetParent(this.wParent, false);
             callBack((T)windowDic[gwid]);
         }

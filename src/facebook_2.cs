@@ -40,6 +40,7 @@ public class facebook_2 : MonoBehaviour
         }
         Debug.Log(DebugTag + " fb two is loading");
         isLoading = true;
+        if (fbInter != null) fbInter.Dispose();
         fbInter = new InterstitialAd(AdId);
         fbInter.Register(this.gameObject);
 

@@ -40,6 +40,7 @@ public class facebook_3 : MonoBehaviour
         }
         Debug.Log(DebugTag + " fb three is loading");
         isLoading = true;
+        if (fbInter != null) fbInter.Dispose();
         fbInter = new InterstitialAd(AdId);
         fbInter.Register(this.gameObject);
 

@@ -10,6 +10,6 @@ public class ShowFPS : MonoBehaviour
     {
         // Requests at most 60 rendered frames per second.
         Application.targetFrameRate = 60;
-        UpdateInterval = Time.realtimeSinceStartup;
+        _lastInterval = Time.realtimeSinceStartup;
     }
 }

@@ -113,10 +113,13 @@ public class AdTests
         LaunchServed(Day);
         TestGame.Run(6);
         var heard = new List<bool>();
+        int changes = 0;
+        AdMgr.Instance.RegisterAdChangeCall(() => changes++);
 
         AdMgr.Instance.ShowRewardVideoAd(heard.Add);
         TestGame.Run(1);
         Assert.Equal(new[] { true }, heard);
+        Assert.Equal(1, changes);
         Assert.Equal(1, Watched("cfg-rew-fb1"));
         Assert.Equal(2, TestGame.Count("[FAN] load rewarded video cfg-rew-fb1"));
         // The video restarted the interstitial interval: round 1 of 2 shows nothing.

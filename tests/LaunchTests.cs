@@ -65,6 +65,21 @@ public class LaunchTests
         AssertDefaults();
     }
 
+    [Fact]
+    public void ConfigFetchAskedForOfflineRetriesOnceOnline()
+    {
+        TestGame.NewInstall();
+        PlayerPrefs.SetString("Hw_UserCountryCode", "FR");
+        TestGame.Serve();
+        TestGame.Launch(online: false);
+        TestGame.Do("call ServerConfig.GetServerNetWork " + Config_Android.SERVER_URL + "&country=FR");
+        TestGame.Run(2);
+        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        TestGame.Run(30);
+        Assert.Equal(7, ServerConfig.InterArr.Count);
+        TestGame.NoErrors();
+    }
+
     static void AssertDefaults()
     {
         Assert.Equal(new[] { Pair("facebook_1", Config_Android.AD_DEFAULT_INTER_FB_ID), Pair("admob_1", Config_Android.AD_DEFAULT_INTER_ADMOB_ID) },

@@ -32,6 +32,12 @@ public class PlayerDataTests
         Assert.Equal(3, User.Mange.GameNum);
         Assert.Equal(2, User.Mange.TaskId);
         Assert.Equal(3, User.Mange.DailyBonusId);
+
+        // A name set to null is not written; the save goes on with the other fields.
+        User.Mange.GameNum = 4;
+        User.Mange.Name = null;
+        TestGame.Launch();
+        Assert.Equal(4, User.Mange.GameNum);
         TestGame.NoErrors();
     }
 
@@ -59,6 +65,15 @@ public class PlayerDataTests
         Assert.True(User.Mange.ToDayIsShowPraise);
         Assert.Equal(3, User.Mange.GameIntervalNum);
         Assert.Equal(DateTime.Now.Date, Convert.ToDateTime(PlayerPrefs.GetString("user.loginTime")).Date);
+
+        // Late the evening before, under a day ago: reset at the first login of the day only.
+        SetDailyState(DateTime.Now.Date.AddMinutes(-1));
+        TestGame.Launch();
+        Assert.Equal(1, User.Mange.PackageId);
+        User.Mange.PackageId = 4;
+        User.Mange.saveData();
+        TestGame.Launch();
+        Assert.Equal(4, User.Mange.PackageId);
         TestGame.NoErrors();
     }
 

@@ -228,7 +228,7 @@ public class WindowTests
         TestGame.Run(30);
         Assert.StartsWith("00:00:2", TestGame.Text(W + "ClearingUI(Clone)/Gift/Time"));
         Assert.False(Taps(W + "ClearingUI(Clone)/Gift/Icon"));
-        TestGame.Run(28);
+        TestGame.Run(30);
         Assert.True(TestGame.Active(W + "ClearingUI(Clone)/Gift/Ready"));
         Assert.True(Taps(W + "ClearingUI(Clone)/Gift/Icon"));
         Assert.Equal("+10", TestGame.Text(W + "ClearingUI(Clone)/Gift/Ready/Gems"));

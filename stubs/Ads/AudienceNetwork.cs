@@ -35,6 +35,8 @@ namespace AudienceNetwork
                 () => InterstitialAdDidClose?.Invoke()))
                 loaded = false;
         }
+
+        public void Dispose() { Debug.Log("[FAN] dispose interstitial " + placementId); }
     }
 
     public class RewardedVideoAd
@@ -65,6 +67,8 @@ namespace AudienceNetwork
                 () => RewardedVideoAdDidClose?.Invoke()))
                 loaded = false;
         }
+
+        public void Dispose() { Debug.Log("[FAN] dispose rewarded video " + placementId); }
     }
 
     public class AdView
