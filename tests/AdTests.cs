@@ -4,7 +4,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 2, 3, 4 (interstitials, rewarded video, banner), 16 (remove ads), 17 (analytics), 18 (SDK start-up).</summary>
+/// <summary>Interstitials, rewarded video, banner, remove ads, analytics and SDK start-up.</summary>
 public class AdTests
 {
     const string Back = "click MainCanvas/Window/RiseAgainUI(Clone)/Back";

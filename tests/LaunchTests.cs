@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 1: launch and ad config.</summary>
+/// <summary>Launch and ad config.</summary>
 public class LaunchTests
 {
     [Fact]

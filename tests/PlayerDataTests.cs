@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 14: player data kept in PlayerPrefs, the daily reset and the skins.</summary>
+/// <summary>Player data kept in PlayerPrefs, the daily reset and the skins.</summary>
 public class PlayerDataTests
 {
     [Fact]

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 5 to 13, 15 and 19: the windows, driven by taps and by the calls a round makes.</summary>
+/// <summary>The windows, driven by taps and by the calls a round makes.</summary>
 public class WindowTests
 {
     const string W = "MainCanvas/Window/";
