@@ -46,7 +46,7 @@ public static class Program
         Add<ServerConfig>("ServerConfig");
         Add<AdMgr>("AdMgr");
         // AppLovin sends its events to the object of this name.
-        Add<Applpvin_Ads>("Applpvin_Ads");
+        Add<AppLovin_Ads>("AppLovin_Ads");
         Add<Fb_Reward1>("Fb_Reward1");
         Add<Fb_Reward2>("Fb_Reward2");
         Add<Fb_Reward3>("Fb_Reward3");

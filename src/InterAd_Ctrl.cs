@@ -244,7 +244,7 @@ public class InterAd_Ctrl
                 admob_3Ad.LoadAd(AdId);
                 break;
             case "applovin":
-                Applpvin_Ads.Instance.LoadInterAd();
+                AppLovin_Ads.Instance.LoadInterAd();
                 break;
         }
     }
@@ -266,7 +266,7 @@ public class InterAd_Ctrl
             case "admob_3":
                 return admob_3Ad.isLoaded;
             case "applovin":
-                return Applpvin_Ads.Instance.IsInterLoaded;
+                return AppLovin_Ads.Instance.IsInterLoaded;
             default:
                 return false;
         }
@@ -295,7 +295,7 @@ public class InterAd_Ctrl
                 admob_3Ad.ShowAd();
                 break;
             case "applovin":
-                Applpvin_Ads.Instance.ShowInterAd();
+                AppLovin_Ads.Instance.ShowInterAd();
                 break;
         }
     }

@@ -127,10 +127,10 @@ public class RewardAd_Ctrl
                 {
                     Debug.Log("RE_APPLOVIN初始化");
                     Applovin_1Init = true;
-                    Applpvin_Ads.Instance.OnRewardedAd += AdMgr.Instance.OnRewardedAd;
-                    Applpvin_Ads.Instance.OnRewardAdStatusChange += AdMgr.Instance.OnRewardAdStatusChange;
-                    Applpvin_Ads.Instance.OnRewardPlayFailed += AdMgr.Instance.OnRewardPlayFailed;
-                    Applpvin_Ads.Instance.OnRewardAdClosed += AdMgr.Instance.OnRewardAdClosed;
+                    AppLovin_Ads.Instance.OnRewardedAd += AdMgr.Instance.OnRewardedAd;
+                    AppLovin_Ads.Instance.OnRewardAdStatusChange += AdMgr.Instance.OnRewardAdStatusChange;
+                    AppLovin_Ads.Instance.OnRewardPlayFailed += AdMgr.Instance.OnRewardPlayFailed;
+                    AppLovin_Ads.Instance.OnRewardAdClosed += AdMgr.Instance.OnRewardAdClosed;
                 }
                 break;
             case "vungle":
@@ -190,7 +190,7 @@ public class RewardAd_Ctrl
                 break;
             case "applovin":
                 // AppLovin ignores AdId here, so its ad unit must come from elsewhere.
-                Applpvin_Ads.Instance.LoadRewardAd();
+                AppLovin_Ads.Instance.LoadRewardAd();
                 break;
             case "vungle":
                 vungle_Ad.LoadAd(AdId);
@@ -223,7 +223,7 @@ public class RewardAd_Ctrl
                 Debug.Log(admob_3Ad.isLoaded);
                 return admob_3Ad.isLoaded;
             case "applovin":
-                return Applpvin_Ads.Instance.IsRewardLoaded;
+                return AppLovin_Ads.Instance.IsRewardLoaded;
             case "vungle":
                 return vungle_Ad.isLoaded;
             case "unity":
@@ -256,7 +256,7 @@ public class RewardAd_Ctrl
                 admob_3Ad.ShowAd();
                 break;
             case "applovin":
-                Applpvin_Ads.Instance.ShowRewardAd();
+                AppLovin_Ads.Instance.ShowRewardAd();
                 break;
             case "vungle":
                 // Vungle and Unity take the id on show as well. The Facebook, AdMob and AppLovin

@@ -5,13 +5,13 @@ using UnityEngine;
 /// Wraps the AppLovin SDK for rewarded and interstitial ads. SDK events arrive as strings through
 /// onAppLovinEventReceived.
 /// </summary>
-public class Applpvin_Ads : MonoBehaviour
+public class AppLovin_Ads : MonoBehaviour
 {
     public bool IsRewardLoading;
     public bool IsRewardLoaded;
     public bool IsInterLoading;
     public bool IsInterLoaded;
-    public static Applpvin_Ads Instance;
+    public static AppLovin_Ads Instance;
     private string DebugTag = "Applovin";
     private InterAd_Ctrl interAd;
     public event System.Action OnRewardedAd;
