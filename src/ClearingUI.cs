@@ -107,11 +107,11 @@ public class ClearingUI : GameWindow
         gemText.text = "+" + gemNum;
         if (GameManage.Interface.CurrentArenaType.Equals(ArenaType.StageMode))
         {
-            bestScore.text = User.Mange.StageMaxScore + string.Empty;
+            bestScore.text = User.Manage.StageMaxScore + string.Empty;
         }
         else
         {
-            bestScore.text = User.Mange.EndlessScore + string.Empty;
+            bestScore.text = User.Manage.EndlessScore + string.Empty;
         }
         isgetTaskAward = false;
         gameObjShow();
@@ -135,7 +135,7 @@ public class ClearingUI : GameWindow
             // already below Count.
             id = Mathf.Clamp(id, 1, DataManage.Manage.getTable<PackageData>().table.Count);
             PackageData data = DataManage.Manage.getTable<PackageData>().getData(id);
-            User.Mange.setPackageTime(data.waitTime);
+            User.Manage.setPackageTime(data.waitTime);
             upDatePackage();
         }
         else
@@ -164,14 +164,14 @@ public class ClearingUI : GameWindow
     /// </summary>
     private IEnumerator upDatePackageTime()
     {
-        if (User.Mange.PackageId < DataManage.Manage.getTable<PackageData>().table.Count)
+        if (User.Manage.PackageId < DataManage.Manage.getTable<PackageData>().table.Count)
         {
             // Visibility is decided once per countdown, from whether a rewarded video is loaded
             // right now.
             giftObj.SetActive(GameManage.Interface.IsRewardVideoAdLoaded);
             // PackageTime is a stored string parsed with the current culture and compared with
             // local time.
-            DateTime pauseT = Convert.ToDateTime(User.Mange.PackageTime);
+            DateTime pauseT = Convert.ToDateTime(User.Manage.PackageTime);
             DateTime resumeT = DateTime.Now;
              
             if (resumeT >= pauseT)
@@ -208,7 +208,7 @@ public class ClearingUI : GameWindow
         // Zero means ready: show the reward amount, make the icon clickable and hide the timer.
         if (seconds <= 0)
         {
-            PackageData data = DataManage.Manage.getTable<PackageData>().getData(User.Mange.PackageId);
+            PackageData data = DataManage.Manage.getTable<PackageData>().getData(User.Manage.PackageId);
             giftGem.text = "+" + data.AwardNum;
             onlineGiftImage.raycastTarget = true;
             packageTime.gameObject.SetActive(false);
@@ -253,7 +253,7 @@ public class ClearingUI : GameWindow
             // Turned off first so the icon can't be claimed again while the next wait starts.
             onlineGiftImage.raycastTarget = false;
             giftGo.SetActive(false);
-            int id = User.Mange.PackageId;
+            int id = User.Manage.PackageId;
             // The award comes from the claimed row, read before the event moves on to the next
             // gift.
             PackageData data = DataManage.Manage.getTable<PackageData>().getData(id);
@@ -377,34 +377,34 @@ public class ClearingUI : GameWindow
     {
         // TaskId is 1-based. Once it passes the table count, the challenge panel is hidden.
         int taskNum = DataManage.Manage.getTable<TaskData>().table.Count;
-        if (User.Mange.TaskId <= taskNum)
+        if (User.Manage.TaskId <= taskNum)
         {
-            chalengeValue.text = string.Format("challenge {0:D}/{1:D}", User.Mange.TaskId, taskNum);
-            TaskData data = DataManage.Manage.getTable<TaskData>().getData(User.Mange.TaskId);
+            chalengeValue.text = string.Format("challenge {0:D}/{1:D}", User.Manage.TaskId, taskNum);
+            TaskData data = DataManage.Manage.getTable<TaskData>().getData(User.Manage.TaskId);
             int value = 0;
             // An unknown type leaves progress at 0.
             switch (data.type)
             {
                 case 1:
-                    value = User.Mange.GameNum;
+                    value = User.Manage.GameNum;
                     break;
                 case 2:
-                    value = User.Mange.EndlessScore;
+                    value = User.Manage.EndlessScore;
                     break;
                 case 3:
-                    value = User.Mange.ArenaLevel;
+                    value = User.Manage.ArenaLevel;
                     break;
                 case 4:
-                    value = User.Mange.UserSkinArray.Length;
+                    value = User.Manage.UserSkinArray.Length;
                     break;
                 case 5:
-                    value = User.Mange.SinglePassMaxNum;
+                    value = User.Manage.SinglePassMaxNum;
                     break;
                 case 6:
-                    value = User.Mange.RiseAgainCount;
+                    value = User.Manage.RiseAgainCount;
                     break;
                 case 7:
-                    value = User.Mange.ThroughObstacles;
+                    value = User.Manage.ThroughObstacles;
                     break;
             }
             taskDescribe.text = data.name;
@@ -427,9 +427,9 @@ public class ClearingUI : GameWindow
                 isgetTaskAward = true;
                 // TaskId is advanced before the analytics call below, so that call reports the
                 // next id.
-                User.Mange.TaskId++;
+                User.Manage.TaskId++;
             }
-            GA_Ctrl.click_Challenge(User.Mange.TaskId + string.Empty,isAccomplish);
+            GA_Ctrl.click_Challenge(User.Manage.TaskId + string.Empty,isAccomplish);
         }
         else
         {

@@ -87,13 +87,13 @@ public class DailyBonusItem : MonoBehaviour
     {
         // The item whose id equals DailyBonusId is claimable only while the flag is set. Lower ids
         // show as claimed, higher ones as not yet.
-        if (packData.id.Equals(User.Mange.DailyBonusId))
+        if (packData.id.Equals(User.Manage.DailyBonusId))
         {
             giftState = isCanGetGift ? GiftState.AbleToGet : GiftState.NotGet;
         }
         else
         {
-            giftState = packData.id < User.Mange.DailyBonusId ? GiftState.AlreadyGet : GiftState.NotGet;
+            giftState = packData.id < User.Manage.DailyBonusId ? GiftState.AlreadyGet : GiftState.NotGet;
         }
     }
 }

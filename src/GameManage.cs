@@ -52,7 +52,7 @@ public class GameManage : SingleClass<GameManage>
 
     void Start()
     {
-        User.Mange.checkLoginDay();
+        User.Manage.checkLoginDay();
         EventManage.Manage.AddEventListener(EventKey.ReturnToTheHall, showHall);
         EventManage.Manage.AddEventListener(EventKey.GameEnterArena, enterArena);
         EventManage.Manage.AddEventListener(EventKey.GameClearing, gameClearing);
@@ -85,7 +85,7 @@ public class GameManage : SingleClass<GameManage>
     /// </summary>
     void gameClearing(object obj)
     {
-        User user = User.Mange;
+        User user = User.Manage;
         user.GameNum++;
         bool isBreakARecord = false;
         if (CurrentArenaType.Equals(ArenaType.StageMode) && PlayScore > user.StageMaxScore)
@@ -119,7 +119,7 @@ public class GameManage : SingleClass<GameManage>
     /// </summary>
     void upDateDailyBonus(object obj)
     {
-        User user = User.Mange;
+        User user = User.Manage;
         user.DailyBonusId = user.DailyBonusId < DataManage.Manage.getTable<LoginPackData>().table.Count ? user.DailyBonusId + 1 : 1;
         user.setDailyBonusTime(24 * 3600);
         user.saveData();
@@ -133,7 +133,7 @@ public class GameManage : SingleClass<GameManage>
         while (true)
         {
             // Never set (a fresh install) counts as a wait already over.
-            DateTime endTime = string.IsNullOrEmpty(User.Mange.DailyBonusTime) ? DateTime.MinValue : Convert.ToDateTime(User.Mange.DailyBonusTime);
+            DateTime endTime = string.IsNullOrEmpty(User.Manage.DailyBonusTime) ? DateTime.MinValue : Convert.ToDateTime(User.Manage.DailyBonusTime);
             if (endTime <= DateTime.Now)
             {
                 dailyBonusUI.canGetGift();

@@ -59,7 +59,7 @@ public class GemManage : MonoBehaviour
     {
         get
         {
-            return User.Mange.Gem;
+            return User.Manage.Gem;
         }
     }
 
@@ -85,7 +85,7 @@ public class GemManage : MonoBehaviour
         int num = startNum + changeValue;
 
         //修改数据
-        User.Mange.changeGem(num);
+        User.Manage.changeGem(num);
 
         //改变显示
         gemText.text = num + string.Empty;
@@ -98,7 +98,7 @@ public class GemManage : MonoBehaviour
         int num = startNum + changeValue;
 
         //修改数据
-        User.Mange.changeGem(num);
+        User.Manage.changeGem(num);
         // The total is saved before any animation. Stopping coroutines cancels a running count,
         // but its queued end events wait for the next count that finishes.
         StopAllCoroutines();

@@ -23,8 +23,8 @@ public class HallUI : GameWindow
     public void init()
     {
         // Index 0 is stage mode and index 1 is endless. The array needs at least two texts.
-        scoreTextAry[0].text = User.Mange.StageMaxScore + string.Empty;
-        scoreTextAry[1].text = User.Mange.EndlessScore + string.Empty;
+        scoreTextAry[0].text = User.Manage.StageMaxScore + string.Empty;
+        scoreTextAry[1].text = User.Manage.EndlessScore + string.Empty;
         gameObject.SetActive(true);
     }
     /// <summary>

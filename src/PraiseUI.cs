@@ -37,7 +37,7 @@ public class PraiseUI : GameWindow
     {
         SoundManager.Manage.playEffectById(1001);
         // Only declining increases the refusal count.
-        User.Mange.RefusedToNumber++;
+        User.Manage.RefusedToNumber++;
         hide();
     }
 

@@ -44,16 +44,16 @@ public class RiseAgainUI : GameWindow
     {
         if (GameManage.Interface.CurrentArenaType.Equals(ArenaType.StageMode))
         {
-            maxScore.text = User.Mange.StageMaxScore + string.Empty;
+            maxScore.text = User.Manage.StageMaxScore + string.Empty;
             bar.fillAmount = fillAmount;
-            level.text = "level" + User.Mange.ArenaLevel;
+            level.text = "level" + User.Manage.ArenaLevel;
             // Truncated: a fill of 0.456 shows "45%".
             completed.text = (int)(fillAmount * 100) + "%";
             progressbar.SetActive(true);
         }
         else
         {
-            maxScore.text = User.Mange.EndlessScore + string.Empty;
+            maxScore.text = User.Manage.EndlessScore + string.Empty;
             progressbar.SetActive(false);
         }
         score.text = GameManage.Interface.PlayScore + string.Empty;

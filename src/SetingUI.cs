@@ -51,7 +51,7 @@ public class SetingUI : GameWindow
         mask.SetActive(false);
         gameObject.SetActive(true);
         // Assigning through the property also clamps the saved value and updates the text.
-        operateValue = User.Mange.Operate;
+        operateValue = User.Manage.Operate;
         anim.Play("seting");
     }
     /// <summary>
@@ -82,9 +82,9 @@ public class SetingUI : GameWindow
         SoundManager.Manage.playEffectById(1001);
         
         // Saved only when it changed.
-        if (operateValue != User.Mange.Operate)
+        if (operateValue != User.Manage.Operate)
         {
-            User.Mange.Operate = operateValue;
+            User.Manage.Operate = operateValue;
         }
         mask.SetActive(true);
         playFinishAnimation(anim, "seting", () =>

@@ -40,17 +40,17 @@ public class StoreUI : GameWindow
 
     private void upDateItems()
     {
-        gemUI.onGemChange(User.Mange.Gem + string.Empty);
+        gemUI.onGemChange(User.Manage.Gem + string.Empty);
         for (int i = 0; i < itemArray.Length; i++)
         {
             itemArray[i].transform.Find("Lock").gameObject.SetActive(!isOwned(skinArray[i]));
-            itemArray[i].transform.Find("InUse").gameObject.SetActive(skinArray[i].id == User.Mange.UseSkin);
+            itemArray[i].transform.Find("InUse").gameObject.SetActive(skinArray[i].id == User.Manage.UseSkin);
         }
     }
 
     private bool isOwned(SkinData data)
     {
-        return Array.IndexOf(User.Mange.UserSkinArray, data.id) >= 0;
+        return Array.IndexOf(User.Manage.UserSkinArray, data.id) >= 0;
     }
 
     /// <summary>
@@ -61,12 +61,12 @@ public class StoreUI : GameWindow
         SoundManager.Manage.playEffectById(1001);
         if (isOwned(data))
         {
-            User.Mange.UseSkin = data.id;
+            User.Manage.UseSkin = data.id;
         }
-        else if (User.Mange.Gem >= data.price)
+        else if (User.Manage.Gem >= data.price)
         {
             GemManage.Instance.onGemChange(-data.price);
-            User.Mange.addSkin(data.id);
+            User.Manage.addSkin(data.id);
             GA_Ctrl.click_SkinBuy(data.id + string.Empty, true);
         }
         upDateItems();

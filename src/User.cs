@@ -6,7 +6,7 @@ public class User
 
     static User _manage = null;
 
-    public static User Mange
+    public static User Manage
     {
         get
         {
@@ -27,7 +27,7 @@ public class User
     /// </summary>
     public void saveData()
     {
-        PlayerPrefsExtend.Save("user", Mange);
+        PlayerPrefsExtend.Save("user", Manage);
     }
 
     public int PreviousRecord;
@@ -99,7 +99,7 @@ public class User
         set
         {
             _arenaLevel = value;
-            PlayerPrefsExtend.Save("user", Mange);
+            PlayerPrefsExtend.Save("user", Manage);
         }
     }
 
@@ -125,7 +125,7 @@ public class User
         set
         {
             _useSkin = value;
-            PlayerPrefsExtend.Save("user", Mange);
+            PlayerPrefsExtend.Save("user", Manage);
         }
     }
 
@@ -140,7 +140,7 @@ public class User
             if (string.IsNullOrEmpty(skins))
             {
                 skins = "3001";
-                PlayerPrefsExtend.Save("user", Mange);
+                PlayerPrefsExtend.Save("user", Manage);
             }
             return skins;
         }
@@ -179,7 +179,7 @@ public class User
         if (isSame)//不相同才保存
         {
             skins = _Skins + "+" + skinId;
-            PlayerPrefsExtend.Save("user", Mange);
+            PlayerPrefsExtend.Save("user", Manage);
         }
     }
 
@@ -198,7 +198,7 @@ public class User
         set
         {
             _useTailing = value;
-            PlayerPrefsExtend.Save("user", Mange);
+            PlayerPrefsExtend.Save("user", Manage);
         }
     }
 
@@ -223,7 +223,7 @@ public class User
         set
         {
             firstLogin = 1000;
-            PlayerPrefsExtend.Save("user", Mange);
+            PlayerPrefsExtend.Save("user", Manage);
         }
 
     }
@@ -245,7 +245,7 @@ public class User
         set
         {
             _firstDieForEveryDay = 1000;
-            PlayerPrefsExtend.Save("user", Mange);
+            PlayerPrefsExtend.Save("user", Manage);
         }
     }
 
@@ -259,7 +259,7 @@ public class User
         set
         {
             _refreshRecordForEveryDay = 1000;
-            PlayerPrefsExtend.Save("user", Mange);
+            PlayerPrefsExtend.Save("user", Manage);
         }
     }
 
@@ -274,7 +274,7 @@ public class User
         set
         {
             showGiftvideo = value;
-            PlayerPrefsExtend.Save("user", Mange);
+            PlayerPrefsExtend.Save("user", Manage);
         }
     }
 
@@ -448,7 +448,7 @@ public class User
         }
 
         // Saves on every call, even when nothing changed.
-        PlayerPrefsExtend.Save("user", Mange);
+        PlayerPrefsExtend.Save("user", Manage);
     }
 
 
@@ -466,7 +466,7 @@ public class User
         set
         {
             _refusedToNumber++;
-            PlayerPrefsExtend.Save("user", Mange);
+            PlayerPrefsExtend.Save("user", Manage);
         }
     }
 
@@ -484,7 +484,7 @@ public class User
         set
         {
             _ToDayIsShowPraise = 1000;
-            PlayerPrefsExtend.Save("user", Mange);
+            PlayerPrefsExtend.Save("user", Manage);
         }
     }
 
@@ -503,7 +503,7 @@ public class User
         set
         {
             _Operate = value;
-            PlayerPrefsExtend.Save("user", Mange);
+            PlayerPrefsExtend.Save("user", Manage);
         }
     }
 

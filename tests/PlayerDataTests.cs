@@ -10,7 +10,7 @@ public class PlayerDataTests
     {
         TestGame.NewInstall();
         TestGame.Launch();
-        User user = User.Mange;
+        User user = User.Manage;
         Assert.Equal(1, user.DailyBonusId);
         Assert.Equal(1, user.TaskId);
         Assert.Equal(1, user.ArenaLevel);
@@ -25,19 +25,19 @@ public class PlayerDataTests
         user.saveData();
 
         TestGame.Launch();
-        Assert.NotSame(user, User.Mange);
-        Assert.Equal(77, User.Mange.Gem);
-        Assert.Equal(4, User.Mange.ArenaLevel);
-        Assert.Equal("Ann", User.Mange.Name);
-        Assert.Equal(3, User.Mange.GameNum);
-        Assert.Equal(2, User.Mange.TaskId);
-        Assert.Equal(3, User.Mange.DailyBonusId);
+        Assert.NotSame(user, User.Manage);
+        Assert.Equal(77, User.Manage.Gem);
+        Assert.Equal(4, User.Manage.ArenaLevel);
+        Assert.Equal("Ann", User.Manage.Name);
+        Assert.Equal(3, User.Manage.GameNum);
+        Assert.Equal(2, User.Manage.TaskId);
+        Assert.Equal(3, User.Manage.DailyBonusId);
 
         // A name set to null is not written; the save goes on with the other fields.
-        User.Mange.GameNum = 4;
-        User.Mange.Name = null;
+        User.Manage.GameNum = 4;
+        User.Manage.Name = null;
         TestGame.Launch();
-        Assert.Equal(4, User.Mange.GameNum);
+        Assert.Equal(4, User.Manage.GameNum);
         TestGame.NoErrors();
     }
 
@@ -46,40 +46,40 @@ public class PlayerDataTests
     {
         TestGame.NewInstall();
         TestGame.Launch();
-        Assert.Equal(5, User.Mange.GameIntervalNum);
+        Assert.Equal(5, User.Manage.GameIntervalNum);
         Assert.Equal(5, PlayerPrefs.GetInt("user._gameIntervalNum"));
         Assert.NotEqual(string.Empty, PlayerPrefs.GetString("user.loginTime"));
 
         // Earlier the same day: nothing is reset.
         SetDailyState(DateTime.Now.Date);
         TestGame.Launch();
-        Assert.Equal(4, User.Mange.PackageId);
-        Assert.False(User.Mange.firstDieForEveryDay);
+        Assert.Equal(4, User.Manage.PackageId);
+        Assert.False(User.Manage.firstDieForEveryDay);
 
         // The day before: the gift sequence and the daily flags start over, the stamp moves on.
         SetDailyState(DateTime.Now.AddDays(-1));
         TestGame.Launch();
-        Assert.Equal(1, User.Mange.PackageId);
-        Assert.True(User.Mange.firstDieForEveryDay);
-        Assert.True(User.Mange.refreshRecordForEveryDay);
-        Assert.True(User.Mange.ToDayIsShowPraise);
-        Assert.Equal(3, User.Mange.GameIntervalNum);
+        Assert.Equal(1, User.Manage.PackageId);
+        Assert.True(User.Manage.firstDieForEveryDay);
+        Assert.True(User.Manage.refreshRecordForEveryDay);
+        Assert.True(User.Manage.ToDayIsShowPraise);
+        Assert.Equal(3, User.Manage.GameIntervalNum);
         Assert.Equal(DateTime.Now.Date, Convert.ToDateTime(PlayerPrefs.GetString("user.loginTime")).Date);
 
         // Late the evening before, under a day ago: reset at the first login of the day only.
         SetDailyState(DateTime.Now.Date.AddMinutes(-1));
         TestGame.Launch();
-        Assert.Equal(1, User.Mange.PackageId);
-        User.Mange.PackageId = 4;
-        User.Mange.saveData();
+        Assert.Equal(1, User.Manage.PackageId);
+        User.Manage.PackageId = 4;
+        User.Manage.saveData();
         TestGame.Launch();
-        Assert.Equal(4, User.Mange.PackageId);
+        Assert.Equal(4, User.Manage.PackageId);
         TestGame.NoErrors();
     }
 
     static void SetDailyState(DateTime loginTime)
     {
-        User user = User.Mange;
+        User user = User.Manage;
         user.loginTime = loginTime.ToString();
         user.PackageId = 4;
         user.GameIntervalNum = 3;
@@ -94,14 +94,14 @@ public class PlayerDataTests
     {
         TestGame.NewInstall();
         TestGame.Launch();
-        Assert.Equal(new[] { 3001 }, User.Mange.UserSkinArray);
-        User.Mange.addSkin(3004);
-        User.Mange.addSkin(3004);
-        User.Mange.addSkin(3001);
-        Assert.Equal(new[] { 3001, 3004 }, User.Mange.UserSkinArray);
+        Assert.Equal(new[] { 3001 }, User.Manage.UserSkinArray);
+        User.Manage.addSkin(3004);
+        User.Manage.addSkin(3004);
+        User.Manage.addSkin(3001);
+        Assert.Equal(new[] { 3001, 3004 }, User.Manage.UserSkinArray);
 
         TestGame.Launch();
-        Assert.Equal(new[] { 3001, 3004 }, User.Mange.UserSkinArray);
+        Assert.Equal(new[] { 3001, 3004 }, User.Manage.UserSkinArray);
         TestGame.NoErrors();
     }
 }

@@ -17,13 +17,13 @@ public class StartTests
 
         Assert.DoesNotContain("No active button", TestGame.Log.ToString());
         Assert.DoesNotContain("takes no taps", TestGame.Log.ToString());
-        Assert.Equal(120, User.Mange.StageMaxScore);
-        Assert.Equal(2, User.Mange.DailyBonusId);
-        Assert.Equal(new[] { 3001, 3003 }, User.Mange.UserSkinArray);
+        Assert.Equal(120, User.Manage.StageMaxScore);
+        Assert.Equal(2, User.Manage.DailyBonusId);
+        Assert.Equal(new[] { 3001, 3003 }, User.Manage.UserSkinArray);
         // 15 from the round, 20 for the challenge, 10 from the gift, 10 from the sign-in, 50 for a skin.
-        Assert.Equal(5, User.Mange.Gem);
+        Assert.Equal(5, User.Manage.Gem);
         Assert.Equal(1, SoundManager.Manage.SavePlayState);
-        Assert.Equal(6, User.Mange.Operate);
+        Assert.Equal(6, User.Manage.Operate);
         Assert.True(TestGame.Active("MainCanvas/Window/HallUI(Clone)"));
         TestGame.NoErrors();
     }

@@ -46,9 +46,9 @@ public class WindowTests
     public void HallShowsBestScoresEntersEndlessAndEachSubWindowReturnsToIt()
     {
         TestGame.NewInstall();
-        User.Mange.StageMaxScore = 120;
-        User.Mange.EndlessScore = 75;
-        User.Mange.saveData();
+        User.Manage.StageMaxScore = 120;
+        User.Manage.EndlessScore = 75;
+        User.Manage.saveData();
         TestGame.Launch();
         TestGame.Run(1);
         Assert.Equal("120", TestGame.Text(W + "HallUI(Clone)/Stage/Score"));
@@ -94,7 +94,7 @@ public class WindowTests
         TestGame.Launch();
         TestGame.Run(1);
         Assert.Equal(1, SoundManager.Manage.SavePlayState);
-        Assert.Equal(10, User.Mange.Operate);
+        Assert.Equal(10, User.Manage.Operate);
         TestGame.Do("click " + W + "HallUI(Clone)/Seting");
         TestGame.Run(1);
         Assert.True(TestGame.Active(W + "SetingUI(Clone)/BgmOff"));
@@ -106,7 +106,7 @@ public class WindowTests
 
         TestGame.NoErrors();
         TestGame.Launch();
-        Assert.Equal(1, User.Mange.Operate);
+        Assert.Equal(1, User.Manage.Operate);
         TestGame.NoErrors();
     }
 
@@ -119,8 +119,8 @@ public class WindowTests
         Assert.True(TestGame.Active(W + "DailyBonusUI(Clone)/Items/Day1/Receive"));
         Assert.False(TestGame.Active(W + "DailyBonusUI(Clone)/Items/Day2/Receive"));
         TestGame.Do("click " + W + "DailyBonusUI(Clone)/Items/Day1/Receive");
-        Assert.Equal(10, User.Mange.Gem);
-        Assert.Equal(2, User.Mange.DailyBonusId);
+        Assert.Equal(10, User.Manage.Gem);
+        Assert.Equal(2, User.Manage.DailyBonusId);
         Assert.True(TestGame.Active(W + "DailyBonusUI(Clone)/Items/Day1/Received"));
         Assert.False(TestGame.Active(W + "DailyBonusUI(Clone)/Items/Day2/Receive"));
         Assert.True(TestGame.Active(W + "DailyBonusUI(Clone)"));
@@ -141,8 +141,8 @@ public class WindowTests
         Assert.False(TestGame.Active(W + "DailyBonusUI(Clone)/Items/Day2/Receive"));
 
         // Once the wait is over, the next day is claimable.
-        User.Mange.DailyBonusTime = DateTime.Now.AddSeconds(-1).ToString();
-        User.Mange.saveData();
+        User.Manage.DailyBonusTime = DateTime.Now.AddSeconds(-1).ToString();
+        User.Manage.saveData();
         TestGame.Launch();
         TestGame.Do("click " + W + "HallUI(Clone)/Sign");
         TestGame.Run(1);
@@ -158,16 +158,16 @@ public class WindowTests
         TestGame.Do("click " + W + "HallUI(Clone)/Endless");
         TestGame.Run(1);
         EndRound(120, 15);
-        Assert.Equal(120, User.Mange.EndlessScore);
+        Assert.Equal(120, User.Manage.EndlessScore);
         Assert.Equal(120, PlayerPrefs.GetInt("user.EndlessScore"));
-        Assert.Equal(0, User.Mange.StageMaxScore);
-        Assert.Equal(15, User.Mange.Gem);
+        Assert.Equal(0, User.Manage.StageMaxScore);
+        Assert.Equal(15, User.Manage.Gem);
         Assert.False(TestGame.Active(W + "ClearingUI(Clone)"));
         Assert.Equal("Play 1 game", TestGame.Text(W + "TaskAwardUI(Clone)/Describe"));
         Assert.Equal("+20", TestGame.Text(W + "TaskAwardUI(Clone)/Award"));
         TestGame.Do("click " + W + "TaskAwardUI(Clone)/Get");
         TestGame.Run(2);
-        Assert.Equal(35, User.Mange.Gem);
+        Assert.Equal(35, User.Manage.Gem);
         Assert.Equal("35", TestGame.Text(Gems));
         Assert.False(TestGame.Active(W + "TaskAwardUI(Clone)"));
         Assert.Equal("120", TestGame.Text(W + "ClearingUI(Clone)/Score"));
@@ -184,11 +184,11 @@ public class WindowTests
         Assert.False(TestGame.Active(W + "ClearingUI(Clone)"));
         Assert.Equal(2, TestGame.Count("Round start: EndlessMode"));
         EndRound(80, 0);
-        Assert.Equal(120, User.Mange.EndlessScore);
+        Assert.Equal(120, User.Manage.EndlessScore);
         Assert.Equal("Score 50 in endless mode", TestGame.Text(W + "TaskAwardUI(Clone)/Describe"));
         TestGame.Do("click " + W + "TaskAwardUI(Clone)/Get");
         TestGame.Run(2);
-        Assert.Equal(65, User.Mange.Gem);
+        Assert.Equal(65, User.Manage.Gem);
         Assert.False(TestGame.Active(W + "ClearingUI(Clone)/NewRecord"));
         Assert.Equal("120", TestGame.Text(W + "ClearingUI(Clone)/Best/Value"));
         Assert.Equal("+0", TestGame.Text(W + "ClearingUI(Clone)/Gems"));
@@ -211,8 +211,8 @@ public class WindowTests
         TestGame.Do("click " + W + "HallUI(Clone)/Stage");
         TestGame.Run(1);
         EndRound(60, 0);
-        Assert.Equal(60, User.Mange.StageMaxScore);
-        Assert.Equal(120, User.Mange.EndlessScore);
+        Assert.Equal(60, User.Manage.StageMaxScore);
+        Assert.Equal(120, User.Manage.EndlessScore);
         Assert.True(TestGame.Active(W + "ClearingUI(Clone)/NewRecord"));
         Assert.Equal("1/2", TestGame.Text(W + "ClearingUI(Clone)/Task/Value"));
         TestGame.NoErrors();
@@ -234,12 +234,12 @@ public class WindowTests
         Assert.Equal("+10", TestGame.Text(W + "ClearingUI(Clone)/Gift/Ready/Gems"));
 
         TestGame.Do("click " + W + "ClearingUI(Clone)/Gift/Icon");
-        Assert.Equal(35, User.Mange.Gem);
+        Assert.Equal(35, User.Manage.Gem);
         TestGame.Run(3);
         Assert.Equal(1, TestGame.Count("[FAN] show rewarded video"));
-        Assert.Equal(45, User.Mange.Gem);
+        Assert.Equal(45, User.Manage.Gem);
         Assert.Equal("45", TestGame.Text(Gems));
-        Assert.Equal(2, User.Mange.PackageId);
+        Assert.Equal(2, User.Manage.PackageId);
         Assert.False(TestGame.Active(W + "ClearingUI(Clone)/Gift/Ready"));
         TestGame.NoErrors();
     }
@@ -252,15 +252,15 @@ public class WindowTests
         AdViewer.CloseEarly = true;
         TestGame.Do("click " + W + "ClearingUI(Clone)/Gift/Icon");
         TestGame.Run(1f / 60);
-        Assert.Equal(35, User.Mange.Gem);
-        Assert.Equal(1, User.Mange.PackageId);
+        Assert.Equal(35, User.Manage.Gem);
+        Assert.Equal(1, User.Manage.PackageId);
         Assert.True(Taps(W + "ClearingUI(Clone)/Gift/Icon"));
 
         // The closed ad reloads on a later frame: a tap before that grants the gift without an ad.
         Assert.False(GameManage.Interface.IsRewardVideoAdLoaded);
         TestGame.Do("click " + W + "ClearingUI(Clone)/Gift/Icon");
-        Assert.Equal(45, User.Mange.Gem);
-        Assert.Equal(2, User.Mange.PackageId);
+        Assert.Equal(45, User.Manage.Gem);
+        Assert.Equal(2, User.Manage.PackageId);
         Assert.False(TestGame.Active(W + "ClearingUI(Clone)/Gift/Ready"));
         TestGame.Run(3);
         Assert.Equal(1, TestGame.Count("[FAN] show rewarded video"));
@@ -281,10 +281,10 @@ public class WindowTests
         Assert.Equal("45%", TestGame.Text(W + "RiseAgainUI(Clone)/Progress/Completed"));
         TestGame.Run(9.5f);
         Assert.True(TestGame.Active(W + "RiseAgainUI(Clone)"));
-        Assert.Equal(0, User.Mange.GameNum);
+        Assert.Equal(0, User.Manage.GameNum);
         TestGame.Run(1);
         Assert.False(TestGame.Active(W + "RiseAgainUI(Clone)"));
-        Assert.Equal(1, User.Mange.GameNum);
+        Assert.Equal(1, User.Manage.GameNum);
         Assert.True(TestGame.Active(W + "TaskAwardUI(Clone)"));
         Assert.Equal(1, TestGame.Count("[FAN] show interstitial"));
         TestGame.NoErrors();
@@ -302,14 +302,14 @@ public class WindowTests
         TestGame.Run(12);
         Assert.False(TestGame.Active(W + "RiseAgainUI(Clone)"));
         Assert.Null(Program.Live(typeof(TaskAwardUI)));
-        Assert.Equal(0, User.Mange.GameNum);
+        Assert.Equal(0, User.Manage.GameNum);
 
         AdViewer.CloseEarly = true;
         TestGame.Do("call RiseAgainUI.show 0.5");
         TestGame.Do("click " + W + "RiseAgainUI(Clone)/Continue");
         TestGame.Run(1);
         Assert.False(TestGame.Active(W + "RiseAgainUI(Clone)"));
-        Assert.Equal(1, User.Mange.GameNum);
+        Assert.Equal(1, User.Manage.GameNum);
         Assert.True(TestGame.Active(W + "TaskAwardUI(Clone)"));
         TestGame.NoErrors();
     }
@@ -320,7 +320,7 @@ public class WindowTests
         TestGame.NewInstall();
         TestGame.Launch();
         TestGame.Do("call OnlineGift.show 30");
-        Assert.Equal(30, User.Mange.Gem);
+        Assert.Equal(30, User.Manage.Gem);
         Assert.Equal("x30", TestGame.Text(W + "OnlineGift(Clone)/Award"));
         Assert.False(TestGame.Active(W + "OnlineGift(Clone)/OneMore"));
         TestGame.Run(2);
@@ -329,18 +329,18 @@ public class WindowTests
         TestGame.Do("click " + W + "OnlineGift(Clone)/OneMore");
         Assert.False(TestGame.Active(W + "OnlineGift(Clone)"));
         TestGame.Run(2);
-        Assert.Equal(90, User.Mange.Gem);
+        Assert.Equal(90, User.Manage.Gem);
 
         AdViewer.CloseEarly = true;
         TestGame.Do("call OnlineGift.show 30");
         TestGame.Do("click " + W + "OnlineGift(Clone)/OneMore");
         TestGame.Run(2);
-        Assert.Equal(120, User.Mange.Gem);
+        Assert.Equal(120, User.Manage.Gem);
 
         TestGame.Do("call ShowGiftUI.show 25");
-        Assert.Equal(120, User.Mange.Gem);
+        Assert.Equal(120, User.Manage.Gem);
         TestGame.Do("click " + W + "ShowGiftUI(Clone)/Close");
-        Assert.Equal(145, User.Mange.Gem);
+        Assert.Equal(145, User.Manage.Gem);
         TestGame.Run(2);
         Assert.False(TestGame.Active(W + "ShowGiftUI(Clone)"));
         Assert.Equal("145", TestGame.Text(Gems));
@@ -369,7 +369,7 @@ public class WindowTests
         int answered = 0;
         WindowManage.Manage.createWindow<PraiseUI>(WindowID.PraiseUI, ui => ui.showPraise(() => answered++));
         TestGame.Do("click " + W + "PraiseUI(Clone)/No");
-        Assert.Equal(1, User.Mange.RefusedToNumber);
+        Assert.Equal(1, User.Manage.RefusedToNumber);
         Assert.False(AdMgr.Instance.isYes);
         Assert.False(TestGame.Active(W + "PraiseUI(Clone)"));
         WindowManage.Manage.createWindow<PraiseUI>(WindowID.PraiseUI, ui => ui.showPraise(() => answered++));
@@ -381,7 +381,7 @@ public class WindowTests
         TestGame.NoErrors();
         TestGame.Launch();
         Assert.True(AdMgr.Instance.isYes);
-        Assert.Equal(1, User.Mange.RefusedToNumber);
+        Assert.Equal(1, User.Manage.RefusedToNumber);
         TestGame.NoErrors();
     }
 
@@ -390,7 +390,7 @@ public class WindowTests
     {
         Launch();
         GemManage.Instance.onGemChange(50, new Vector2(0, -200));
-        Assert.Equal(50, User.Mange.Gem);
+        Assert.Equal(50, User.Manage.Gem);
         Assert.True(TestGame.Active("MainCanvas/GemManage(Clone)/Effect"));
         var shown = new List<int>();
         for (int i = 0; i < 120; i++)
@@ -405,7 +405,7 @@ public class WindowTests
         int ended = 0;
         GemManage.Instance.addPlayEndEvent(() => ended++);
         GemManage.Instance.onGemChange(-20, Vector2.zero);
-        Assert.Equal(30, User.Mange.Gem);
+        Assert.Equal(30, User.Manage.Gem);
         TestGame.Run(0.5f);
         Assert.InRange(int.Parse(TestGame.Text(Gems)), 31, 49);
         TestGame.Run(1);
@@ -417,7 +417,7 @@ public class WindowTests
 
         TestGame.NoErrors();
         TestGame.Launch();
-        Assert.Equal(25, User.Mange.Gem);
+        Assert.Equal(25, User.Manage.Gem);
         TestGame.NoErrors();
     }
 
@@ -425,7 +425,7 @@ public class WindowTests
     public void StoreBuysWithEnoughGemsRefusesWithoutAndUsesAnOwnedSkin()
     {
         TestGame.NewInstall();
-        User.Mange.changeGem(60);
+        User.Manage.changeGem(60);
         TestGame.Launch();
         TestGame.Run(1);
         TestGame.Do("click " + W + "HallUI(Clone)/Skin");
@@ -437,19 +437,19 @@ public class WindowTests
         Assert.True(TestGame.Active(items + "Skin3/Lock"));
 
         TestGame.Do("click " + items + "Skin3");
-        Assert.Equal(10, User.Mange.Gem);
-        Assert.Equal(new[] { 3001, 3003 }, User.Mange.UserSkinArray);
+        Assert.Equal(10, User.Manage.Gem);
+        Assert.Equal(new[] { 3001, 3003 }, User.Manage.UserSkinArray);
         Assert.False(TestGame.Active(items + "Skin3/Lock"));
         Assert.Equal("10", TestGame.Text(W + "StoreUI(Clone)/Gem/Text"));
-        Assert.Equal(3001, User.Mange.UseSkin);
+        Assert.Equal(3001, User.Manage.UseSkin);
 
         TestGame.Do("click " + items + "Skin4");
-        Assert.Equal(10, User.Mange.Gem);
+        Assert.Equal(10, User.Manage.Gem);
         Assert.True(TestGame.Active(items + "Skin4/Lock"));
 
         TestGame.Do("click " + items + "Skin3");
-        Assert.Equal(10, User.Mange.Gem);
-        Assert.Equal(3003, User.Mange.UseSkin);
+        Assert.Equal(10, User.Manage.Gem);
+        Assert.Equal(3003, User.Manage.UseSkin);
         Assert.True(TestGame.Active(items + "Skin3/InUse"));
         Assert.False(TestGame.Active(items + "Skin1/InUse"));
 
@@ -459,7 +459,7 @@ public class WindowTests
         Assert.False(TestGame.Active(W + "HallUI(Clone)/Mask"));
         TestGame.NoErrors();
         TestGame.Launch();
-        Assert.Equal(3003, User.Mange.UseSkin);
+        Assert.Equal(3003, User.Manage.UseSkin);
         TestGame.NoErrors();
     }
 
