@@ -68,7 +68,7 @@ public class AdMgr : MonoBehaviour
             // HW_InstallTime must hold a numeric string or long.Parse throws.
             if (GetSecondsByCurrentTime() - long.Parse(PlayerPrefs.GetString("HW_InstallTime")) >= ServerConfig.NewUserNoAdDay * 24 * 3600)
             {
-                LoadInterdAd();
+                LoadInterAd();
             }
             if (ServerConfig.GetBanner == 1)
             {
@@ -231,7 +231,7 @@ public class AdMgr : MonoBehaviour
     /// <summary>
     /// 预加载播放插屏视频广告
     /// </summary>
-    public void LoadInterdAd()
+    public void LoadInterAd()
     {
         InterAd_Ctrl.Instance.LoadInterAd();
     }

@@ -22,16 +22,16 @@ public abstract class BaseManage<T> : MonoBehaviour where T : BaseManage<T>
             // adds its own component. OnDestroy clears the cache, so the next access recreates it.
             if (_manage == null)
             {
-                GameObject manageParant = GameObject.Find("AllManage");
+                GameObject manageParent = GameObject.Find("AllManage");
 
-                if (manageParant == null)
+                if (manageParent == null)
                 {
-                    manageParant = new GameObject();
-                    manageParant.name = "AllManage";
-                    DontDestroyOnLoad(manageParant);
+                    manageParent = new GameObject();
+                    manageParent.name = "AllManage";
+                    DontDestroyOnLoad(manageParent);
                 }
 
-                _manage = manageParant.AddComponent<T>();//添加  管理器组件
+                _manage = manageParent.AddComponent<T>();//添加  管理器组件
             }
 
             return _manage;

@@ -73,21 +73,21 @@ public class ClearingUI : GameWindow
     /// <summary>
     /// 掉落信息
     /// </summary>
-    private Vector2 _gemDorpVec;
-    private Vector2 gemDorpVec
+    private Vector2 _gemDropVec;
+    private Vector2 gemDropVec
     {
         get
         {
             // Computed once on first use, with zero meaning "not yet computed". A result of
             // exactly zero would just be recomputed on each read.
-            if (_gemDorpVec == Vector2.zero)
+            if (_gemDropVec == Vector2.zero)
             {
                 RectTransform rtf = giftObj.transform as RectTransform;
                 // Gem drop origin: the gift object's local and anchored positions plus a fixed
                 // offset.
-                _gemDorpVec = rtf.localPosition + rtf.anchoredPosition3D + new Vector3(-20f, -103f, 0);
+                _gemDropVec = rtf.localPosition + rtf.anchoredPosition3D + new Vector3(-20f, -103f, 0);
             }
-            return _gemDorpVec;
+            return _gemDropVec;
         }
     }
 
@@ -236,19 +236,19 @@ public class ClearingUI : GameWindow
         // With no video loaded, the gift is granted without an ad.
         if (GameManage.Interface.IsRewardVideoAdLoaded)
         {
-            AdMgr.Instance.ShowRewardVideoAd(onResulit_GetPackage);
+            AdMgr.Instance.ShowRewardVideoAd(onResult_GetPackage);
         }
         else
         {
-            onResulit_GetPackage(true);
+            onResult_GetPackage(true);
         }
     }
     /// <summary>
     /// 领取结果回调
     /// </summary>
-    private void onResulit_GetPackage(bool resulit)
+    private void onResult_GetPackage(bool result)
     {
-        if (resulit)
+        if (result)
         {
             // Turned off first so the icon can't be claimed again while the next wait starts.
             onlineGiftImage.raycastTarget = false;
@@ -258,7 +258,7 @@ public class ClearingUI : GameWindow
             // gift.
             PackageData data = DataManage.Manage.getTable<PackageData>().getData(id);
             EventManage.Manage.InvokeEvent(EventKey.UpDatePackage, id);
-            GemManage.Instance.onGemChange(data.AwardNum, gemDorpVec);
+            GemManage.Instance.onGemChange(data.AwardNum, gemDropVec);
         }
     }
     /// <summary>
@@ -321,15 +321,15 @@ public class ClearingUI : GameWindow
     /// </summary>
     public void btnCallBack_notAds()
     {
-        ZALNERIO.IAPCtrl.BuyProduct("1001",onResulit_ads);
+        ZALNERIO.IAPCtrl.BuyProduct("1001",onResult_ads);
     }
     /// <summary>
     /// 去广告回调
     /// </summary>
-    /// <param name="resulit"></param>
-    private void onResulit_ads(bool resulit)
+    /// <param name="result"></param>
+    private void onResult_ads(bool result)
     {
-        if (resulit)
+        if (result)
         {
             GameManage.Interface.isNoAds = true;
             noAdsObj.SetActive(false);
@@ -338,8 +338,8 @@ public class ClearingUI : GameWindow
     /// <summary>
     /// 转到另一个界面
     /// </summary>
-    /// <param name="actionCallBak"></param>
-    private void gotoUI(Action actionCallBak,bool isReturn=true)
+    /// <param name="actionCallBack"></param>
+    private void gotoUI(Action actionCallBack,bool isReturn=true)
     {
         // The mask blocks input until the exit animation's callback runs.
         mask.SetActive(true);
@@ -349,7 +349,7 @@ public class ClearingUI : GameWindow
         }
         playFinishAnimation(anim, "Clearing", () =>
         {
-            actionCallBak();
+            actionCallBack();
             gameObject.SetActive(false);
         }, -1f);
     }

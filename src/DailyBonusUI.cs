@@ -19,7 +19,7 @@ public class DailyBonusUI : GameWindow
     [SerializeField]
     private GameObject backGo;
 
-    private DailyBonusItem[] bonuArray;
+    private DailyBonusItem[] bonusArray;
 
     private bool _isCanGetGift;
     private bool isCanGetGift
@@ -41,16 +41,16 @@ public class DailyBonusUI : GameWindow
     {
         // Items are built only on the first show. Item i is bound to LoginPackData id i+1, so
         // itemArray order must follow table ids from 1.
-        if (bonuArray == null)
+        if (bonusArray == null)
         {
-            bonuArray = new DailyBonusItem[itemArray.Length];
+            bonusArray = new DailyBonusItem[itemArray.Length];
             for (int i = 0; i < itemArray.Length; i++)
             {
                 DailyBonusItem item = null;
                 LoginPackData data = DataManage.Manage.getTable<LoginPackData>().getData(i + 1);
                 item = itemArray[i].AddComponent<DailyBonusItem>();
                 item.init(data, getGift);
-                bonuArray[i] = item;
+                bonusArray[i] = item;
             }
         }
         changeGiftState();
@@ -61,7 +61,7 @@ public class DailyBonusUI : GameWindow
     /// 更新时间
     /// </summary>
     /// <param name="seconds"></param>
-    public void upDataTime(int seconds)
+    public void upDateTime(int seconds)
     {
         // seconds is whole seconds, e.g. 90 shows "00:01:30".
         TimeSpan ts = new TimeSpan(0, 0, seconds);
@@ -73,7 +73,7 @@ public class DailyBonusUI : GameWindow
     public void canGetGift()
     {
         // Sets the flag only. The items pick it up the next time their state is refreshed.
-        upDataTime(0);
+        upDateTime(0);
         isCanGetGift = true;
     }
     /// <summary>
@@ -81,9 +81,9 @@ public class DailyBonusUI : GameWindow
     /// </summary>
     private void changeGiftState()
     {
-        for (int i = 0; i < bonuArray.Length; i++)
+        for (int i = 0; i < bonusArray.Length; i++)
         {
-            bonuArray[i].updateState(isCanGetGift);
+            bonusArray[i].updateState(isCanGetGift);
         }
     }
     /// <summary>

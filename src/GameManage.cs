@@ -140,7 +140,7 @@ public class GameManage : SingleClass<GameManage>
             }
             else
             {
-                dailyBonusUI.upDataTime((int)(endTime - DateTime.Now).TotalSeconds);
+                dailyBonusUI.upDateTime((int)(endTime - DateTime.Now).TotalSeconds);
             }
             yield return new WaitForSeconds(1);
         }

@@ -21,7 +21,7 @@ public class GameWindow : MonoBehaviour {
     /// <summary>
     /// 关闭自身
     /// </summary>
-    public void colse()
+    public void close()
     {
         this.gameObject.SetActive(false);
     }

@@ -105,8 +105,8 @@ public class HallUI : GameWindow
     /// <summary>
     /// 跳转到另外一个界面
     /// </summary>
-    /// <param name="actionCallBak"></param>
-    private void gotoUI(System.Action actionCallBak)
+    /// <param name="actionCallBack"></param>
+    private void gotoUI(System.Action actionCallBack)
     {
         // The click sound plays here, so callers don't play it.
         SoundManager.Manage.playEffectById(1001);
@@ -115,7 +115,7 @@ public class HallUI : GameWindow
         WindowManage.Manage.addPreviousLayer(returnCallBack);
         playFinishAnimation(anim, "HallAnimation", () =>
         {
-            actionCallBak();
+            actionCallBack();
         },-1f);
     }
 

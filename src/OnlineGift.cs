@@ -45,7 +45,7 @@ public class OnlineGift : GameWindow
     public void btnCallBack_OneMore()
     {
         GA_Ctrl.click_Gift(true);
-        AdMgr.Instance.ShowRewardVideoAd(onResulit_OneMore);
+        AdMgr.Instance.ShowRewardVideoAd(onResult_OneMore);
         // The window hides right away. The second grant comes only from a successful ad result,
         // using the stored awardNum.
         gameObject.SetActive(false);
@@ -53,10 +53,10 @@ public class OnlineGift : GameWindow
     /// <summary>
     /// 领取结果回调
     /// </summary>
-    /// <param name="resulit"></param>
-    private void onResulit_OneMore(bool resulit)
+    /// <param name="result"></param>
+    private void onResult_OneMore(bool result)
     {
-        if (resulit)
+        if (result)
         {
             GemManage.Instance.onGemChange(awardNum, Vector2.zero);
         }

@@ -35,7 +35,7 @@ public class RiseAgainUI : GameWindow
     /// <summary>
     /// 是否在看视频
     /// </summary>
-    private bool isWatchIng;
+    private bool isWatching;
 
     /// <summary>
     /// 显示界面
@@ -67,9 +67,9 @@ public class RiseAgainUI : GameWindow
     {
         SoundManager.Manage.playEffectById(1001);
         // Stops the countdown loop so it doesn't close the window while the ad plays.
-        isWatchIng = true;
+        isWatching = true;
         GA_Ctrl.Fuhuo_VideoWatchClick();
-        AdMgr.Instance.ShowRewardVideoAd(onResulit_Again);
+        AdMgr.Instance.ShowRewardVideoAd(onResult_Again);
     }
 
     /// <summary>
@@ -79,11 +79,11 @@ public class RiseAgainUI : GameWindow
     private IEnumerator toDecrease()
     {
         // Reset on every show so the countdown runs again.
-        isWatchIng = false;
+        isWatching = false;
         biosphere.fillAmount = 1;
         // Starting at 0 makes the first tick sound play at once, then about once per real second.
         float startTime = 0;
-        while (biosphere.fillAmount > 0 && !isWatchIng)
+        while (biosphere.fillAmount > 0 && !isWatching)
         {
             if (Time.realtimeSinceStartup - startTime > 1f)
             {
@@ -95,7 +95,7 @@ public class RiseAgainUI : GameWindow
             yield return new WaitForEndOfFrame();
         }
         // Running out of time counts as declining.
-        if (!isWatchIng)
+        if (!isWatching)
         {
             btnCallBack_Back();
         }
@@ -116,14 +116,14 @@ public class RiseAgainUI : GameWindow
     /// <summary>
     /// 回调是否再来一局
     /// </summary>
-    /// <param name="resulit"></param>
-    private void onResulit_Again(bool resulit)
+    /// <param name="result"></param>
+    private void onResult_Again(bool result)
     {
         // An ad result after the window closed is ignored. A failed ad ends the round like Back,
         // but without the interstitial.
         if (gameObject.activeSelf)
         {
-            if (resulit)
+            if (result)
             {
                 EventManage.Manage.InvokeEvent(EventKey.GameContinue, null);
                 closeWindow();

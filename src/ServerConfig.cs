@@ -233,7 +233,7 @@ public class ServerConfig : MonoBehaviour
             
             var jsonRoot = JSON.Parse(configStr);
             var interArr = jsonRoot[AD_INTER_KEY].AsArray;
-            var rewadVideoArr = jsonRoot[AD_REWARDVIDEO_KEY].AsArray;
+            var rewardVideoArr = jsonRoot[AD_REWARDVIDEO_KEY].AsArray;
             var nativeArr = jsonRoot[AD_NATIVE_KEY].AsArray;
             var bannerArr = jsonRoot[AD_BANNER_KEY].AsArray;
             var appArr = jsonRoot[App_Config_KEY];
@@ -247,7 +247,7 @@ public class ServerConfig : MonoBehaviour
                 }
             }
 
-            foreach (JSONNode node in rewadVideoArr)
+            foreach (JSONNode node in rewardVideoArr)
             {
                 if (ADNameMap.ContainsKey(node["name"]) && node["val"] != string.Empty && node["val"] != null)
                 {
