@@ -289,8 +289,7 @@ public class AdMgr : MonoBehaviour
     {
         DateTime startTime = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
         // The int cast caps the result at int.MaxValue seconds.
-        long timeossec = (int)(DateTime.UtcNow - startTime).TotalSeconds;
-        return timeossec;
+        return (int)(DateTime.UtcNow - startTime).TotalSeconds;
     }
 
     /// <summary>

@@ -182,10 +182,7 @@ public class ClearingUI : GameWindow
             {
                 // Whole seconds left, rounded up. With 3.7 s left, seconds is 5 and the loop shows
                 // 4, 3, 2, 1, 0 one second apart. Showing 0 unlocks the claim.
-                var ts1 = new TimeSpan(pauseT.Ticks);
-                var ts2 = new TimeSpan(resumeT.Ticks);
-                var tsSub = ts1.Subtract(ts2).Duration();
-                int seconds = (int)Math.Ceiling(tsSub.TotalSeconds) + 1;
+                int seconds = (int)Math.Ceiling((pauseT - resumeT).TotalSeconds) + 1;
                 while (seconds > 0)
                 {
                     seconds--;

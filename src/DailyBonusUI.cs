@@ -46,9 +46,8 @@ public class DailyBonusUI : GameWindow
             bonusArray = new DailyBonusItem[itemArray.Length];
             for (int i = 0; i < itemArray.Length; i++)
             {
-                DailyBonusItem item = null;
                 LoginPackData data = DataManage.Manage.getTable<LoginPackData>().getData(i + 1);
-                item = itemArray[i].AddComponent<DailyBonusItem>();
+                DailyBonusItem item = itemArray[i].AddComponent<DailyBonusItem>();
                 item.init(data, getGift);
                 bonusArray[i] = item;
             }

@@ -196,7 +196,6 @@ public class GemManage : MonoBehaviour
             for (int i = 0; i < goldAry.Length; i++)
             {
                 GameObject gold = null;
-                EffectItem item = null;
 
                 if (i == 0)
                 {
@@ -207,7 +206,7 @@ public class GemManage : MonoBehaviour
                     gold = Instantiate(gemObj);
                     gold.transform.SetParent(gemParent, false);
                 }
-                item = gold.GetComponent<EffectItem>();
+                EffectItem item = gold.GetComponent<EffectItem>();
 
                 item.init(i, targetPos, onMoveEndCallBack);
                 goldAry[i] = item;
@@ -391,9 +390,9 @@ public class GemManage : MonoBehaviour
                         {
                             // This is the remaining fraction, clamped, so the scale shrinks from 1
                             // to 0.8 over the first 20% and stays there.
-                            float other = Vector2.Distance(rectTm.anchoredPosition, targetPos) / distance;
-                            other = Mathf.Max(0.8f, other);
-                            rectTm.localScale = Vector3.one * other;
+                            float scale = Vector2.Distance(rectTm.anchoredPosition, targetPos) / distance;
+                            scale = Mathf.Max(0.8f, scale);
+                            rectTm.localScale = Vector3.one * scale;
                         }
                     }
                 }

@@ -76,8 +76,8 @@ public class PlayerPrefsExtend
                 case "Int":
                 case "uInt":
                     // Missing keys read as 0, and stored negatives are clamped to 0.
-                    int other = PlayerPrefs.GetInt(fieldname) >= 0 ? PlayerPrefs.GetInt(fieldname) : 0;
-                    fields[i].SetValue(t, other);
+                    int value = PlayerPrefs.GetInt(fieldname) >= 0 ? PlayerPrefs.GetInt(fieldname) : 0;
+                    fields[i].SetValue(t, value);
                     break;
 
                 case "Single":

@@ -222,11 +222,11 @@ public class ServerConfig : MonoBehaviour
 
         Debug.Log("请求服务器信息:" + url);
 
-        WWW newUrl = new WWW(url);
+        WWW request = new WWW(url);
         // The yield waits until the download finishes before the text is read.
-        yield return newUrl;
+        yield return request;
 
-        String configStr = newUrl.text;
+        String configStr = request.text;
         Debug.Log("AD Config content:" + configStr);
         try
         {
@@ -320,10 +320,10 @@ public class ServerConfig : MonoBehaviour
         Debug.Log("通过网络反向确定国家码");
 
         string url = "http://cnf.adconfig.example/advertise/getcountry";
-        WWW newUrl = new WWW(url);
-        yield return newUrl;
+        WWW request = new WWW(url);
+        yield return request;
 
-        String configStr = newUrl.text;
+        String configStr = request.text;
         // If parsing throws, "-1" is sent as the country and nothing is cached, so the next launch
         // looks the country up again.
         String countryCode = "-1";
@@ -331,8 +331,7 @@ public class ServerConfig : MonoBehaviour
         try
         {
             var jsonRoot = JSON.Parse(configStr);
-            var countryCodeCollection = jsonRoot[CC_COUNTRY_CODE];
-            countryCode = countryCodeCollection;
+            countryCode = jsonRoot[CC_COUNTRY_CODE];
             // The code is cached before the config fetch, so the next launch calls
             // LoadProcess(url) directly.
             PlayerPrefs.SetString("Hw_UserCountryCode", countryCode);
@@ -342,7 +341,6 @@ public class ServerConfig : MonoBehaviour
             Debug.LogError("Server Error:" + e.Message);
         }
         string serverUrl = Config_Android.SERVER_URL;
-        serverUrl = Config_Android.SERVER_URL;
         Debug.Log("CountryCode:" + countryCode);
         serverUrl = serverUrl + "&country=" + countryCode;
         StartCoroutine(LoadProcess(serverUrl));
@@ -357,8 +355,7 @@ public class ServerConfig : MonoBehaviour
     {
         DateTime startTime = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
         // This counts seconds since the Unix epoch in UTC, and fractional seconds are dropped.
-        Int64 t = (int)(DateTime.UtcNow - startTime).TotalSeconds;
-        return t;
+        return (int)(DateTime.UtcNow - startTime).TotalSeconds;
     }
 
     /// <summary>

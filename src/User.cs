@@ -417,14 +417,12 @@ public class User
             DateTime dtm = Convert.ToDateTime(loginTime);
             DateTime dtm1 = DateTime.Now;
 
-            TimeSpan ts = new TimeSpan(dtm.Ticks);
-            TimeSpan ts1 = new TimeSpan(dtm1.Ticks);
             // This is the absolute gap. Days counts whole days only, e.g. 23 hours gives 0.
-            TimeSpan ts2 = ts.Subtract(ts1).Duration();
+            TimeSpan gap = (dtm - dtm1).Duration();
 
             // The stamp moves after a full day or on a new day below, and never while the clock is
             // behind it.
-            if (dtm1 > dtm && ts2.Days >= 1)  //刷新回看次数
+            if (dtm1 > dtm && gap.Days >= 1)  //刷新回看次数
             {
 				loginTime = DateTime.Now.ToString();
             }
