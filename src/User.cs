@@ -106,7 +106,7 @@ public class User
 
 
 
-    #region Skin and taling
+    #region Skin and tailing
 
     public int _useSkin = -1000;
 
